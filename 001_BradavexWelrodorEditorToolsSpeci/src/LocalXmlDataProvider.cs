@@ -1,0 +1,54 @@
+using System;
+using System.IO;
+using System.Windows.Data;
+using System.Xml;
+
+namespace Bradavex.Welrodor.Editor.Tools.SpecialCharacters
+{
+    /// <summary>
+    /// Rozsirena trida <see cref="XmlDataProvider"/>, ktera pri <see cref="BeginQuery()" /> nacte dokument ze souboru
+    /// urceneho vlastnosti <see cref="XmlDataProvider.Source"/> a priradi jej do <see cref="XmlDataProvider.Document"/>.
+    /// </summary>
+    public class LocalXmlDataProvider : XmlDataProvider
+    {
+        private static XmlNamespaceMappingCollection _NamespaceCollection;
+        /// <summary>
+        /// Maps the "sc" prefix for XPath queries over the catalogue. One static collection is
+        /// shared by every instance.
+        /// </summary>
+        public static XmlNamespaceMappingCollection NamespaceCollection { get { return _NamespaceCollection; } }
+
+        static LocalXmlDataProvider()
+        {
+            _NamespaceCollection = new XmlNamespaceMappingCollection();
+            _NamespaceCollection.Add(new XmlNamespaceMapping("sc", new Uri("http://schemas.cas.cz/bradavex/welrodor/2012/editor/specialcharacters")));
+        }
+
+        protected override void BeginQuery()
+        {
+            // Without a Source nothing is loaded, and the base query isn't started either.
+            if (Source != null)
+            {
+                XmlDocument _newDocument = new XmlDocument();
+                // External DTDs and entities are not fetched while loading.
+                _newDocument.XmlResolver = null;
+
+                // Only IO failures, such as a missing file or directory, are absorbed by clearing
+                // Source. Malformed XML throws XmlException from Load, which propagates.
+                try
+                {
+                    // Runtime nastaveni noveho dokumentu
+                    _newDocument.Load(Source.OriginalString);
+                    this.Document = _newDocument;
+                }
+                catch (System.IO.IOException)
+                {
+                    // Pokud zdrojovy soubor neexistuje.
+                    this.Source = null;
+                }
+                // Runs after Document is assigned, so the query sees the freshly loaded content.
+                base.BeginQuery();
+            }
+        }
+    }
+}

@@ -56,7 +56,7 @@ namespace Bradavex.Welrodor.Editor.Tools.SpecialCharacters
 				{
 					// Only the first codepoint of the string is kept; a surrogate pair counts as
 					// one codepoint, and extra characters are ignored.
-					Model.BaseCharacter = Char.ConvertToUtf32(value, 0);
+					Model.BaseCharacter = (Char32)Char.ConvertToUtf32(value, 0);
 				}
 				// "Text" is raised as well because the composed string depends on the base
 				// character.

@@ -14,7 +14,7 @@ namespace Bradavex.Welrodor.Editor.Tools.SpecialCharacters
         /// <summary>
         /// A namespace used to hold data repertoire elements in configuration file.
         /// </summary>
-        public static readonly XNamespace Ucd = "http//schemas.cas.cz/bradavex/welrodor/2012/editor/specialcharacters";
+        public static readonly XNamespace Ucd = "http://schemas.cas.cz/bradavex/welrodor/2012/editor/specialcharacters";
 
         /// <summary>
         /// Gets a configured sequence of special characters from XML file.

@@ -9,7 +9,7 @@ namespace Bradavex.Welrodor.Editor.Tools.SpecialCharacters.Tests
     public class ModelTests
     {
         [Fact]
-        public void RangeTextIsReadIntoCodepointsAndWrittenBackAsCharacters()
+        public void RangeTextIsReadIntoCodepointsAndWrittenBackInTheSameForm()
         {
             var converter = new Char32CollectionConverter();
 
@@ -17,7 +17,13 @@ namespace Bradavex.Welrodor.Editor.Tools.SpecialCharacters.Tests
 
             Assert.Equal(7, collection.Char32Count);
             Assert.Equal(new[] { 65, 66, 67, 68, 69, 70, 80 }, ((IEnumerable<Char32>)collection).Select(c => c.Codepoint));
-            Assert.Equal("A—F,P", converter.ConvertTo(null, CultureInfo.InvariantCulture, collection, typeof(string)));
+            var text = (string)converter.ConvertTo(null, CultureInfo.InvariantCulture, collection, typeof(string));
+            Assert.Equal("65-70,80", text);
+            Assert.Equal(7, ((Char32Collection)converter.ConvertFrom(null, CultureInfo.InvariantCulture, text)).Char32Count);
+
+            // A run may end just before the surrogates or at the last codepoint.
+            var edges = new Char32Collection(new[] { (Char32)0xD7FE, (Char32)0xD7FF, (Char32)0xE000, (Char32)0x10FFFF });
+            Assert.Equal("55294-55295,57344,1114111", converter.ConvertTo(null, CultureInfo.InvariantCulture, edges, typeof(string)));
         }
 
         [Fact]

@@ -137,8 +137,8 @@ namespace Bradavex.Welrodor.Editor.Tools.SpecialCharacters
             Char32? last = null;
             
             // Set a dump value that will never be encountered.
-            Char32? dump = null;
-            Char32? next = dump;
+            int? dump = null;
+            int? next = dump;
 
             // Since the input enumeration isn't collected, we will always need to read one value
             // in advance to see if the previous value needs to merge with it.
@@ -146,12 +146,12 @@ namespace Bradavex.Welrodor.Editor.Tools.SpecialCharacters
             {
                 // next is null only before the first value, so the first element always falls
                 // through to the start branch.
-                if (next.HasValue && charr == next.Value)
+                if (next.HasValue && charr.Codepoint == next.Value)
                 {
                     // Update the value that determines range end.
                     last = charr;
                     // Update the next expected character.
-                    next = new Char32(charr.Codepoint + 1);
+                    next = charr.Codepoint + 1;
                     continue;
                 }
 
@@ -160,7 +160,7 @@ namespace Bradavex.Welrodor.Editor.Tools.SpecialCharacters
                     // This is the first value that will be ranged.
                     start = last = charr;
                     // Update the next expected character.
-                    next = new Char32(charr.Codepoint + 1);
+                    next = charr.Codepoint + 1;
                     continue;
                 }
 
@@ -169,7 +169,7 @@ namespace Bradavex.Welrodor.Editor.Tools.SpecialCharacters
 
                 // Start a new range with the current character.
                 start = last = charr;
-                next = new Char32(charr.Codepoint + 1);
+                next = charr.Codepoint + 1;
             }
 
             // The last run is emitted only after the input is exhausted.

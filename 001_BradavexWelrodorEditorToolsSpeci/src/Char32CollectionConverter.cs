@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.ComponentModel;
 using System.Globalization;
+using System.Linq;
 
 namespace Bradavex.Welrodor.Editor.Tools.SpecialCharacters
 {
@@ -80,9 +81,12 @@ namespace Bradavex.Welrodor.Editor.Tools.SpecialCharacters
 
         private object ConvertToCore(ITypeDescriptorContext context, CultureInfo culture, IEnumerable<Char32> characters)
         {
-            // Consecutive runs become one range and ranges are joined by a comma. Range text shows
-            // characters, so A, B, C, F gives "A—C,F". Merge does not sort its input.
-            return string.Join(RangeDelimiters[0].ToString(), Char32Collection.Merge(characters));
+            // Consecutive runs become one range and ranges are joined by a comma. Ranges are written
+            // as decimal codepoints, as ConvertFrom reads them, so A, B, C, F gives "65-67,70".
+            // Merge does not sort its input.
+            return string.Join(RangeDelimiters[0].ToString(), Char32Collection.Merge(characters).Select(r => r.Start == r.End
+                ? ((int)r.Start).ToString(CultureInfo.InvariantCulture)
+                : string.Format(CultureInfo.InvariantCulture, "{0}-{1}", (int)r.Start, (int)r.End)));
         }
     }
 }

@@ -24,7 +24,7 @@ namespace Bradavex.Welrodor.Editor.Tools.SpecialCharacters
 
         protected override void OnModelChanged()
         {
-            OnPropertyChanged("Codepoint", "Text", "NonJoiningText", "CircleAndText", "UnicodeName", "FriendlyName");
+            OnPropertyChanged("Codepoint", "Text", "NonJoiningText", "CircleAndText", "UnicodeName", "FriendlyName", "LocalizedName", "Name", "HexadecimalCode");
         }
 
         public int Codepoint

@@ -17,10 +17,10 @@ namespace Bradavex.Welrodor.Editor.Tools.SpecialCharacters
         /// <returns>A enumeration of possible paths in which to find the specified resource.</returns>
         public static IEnumerable<string> EnumeratePossiblePaths(string resourceName, string extension)
         {
-            // CodeBase is a URI string; only a well-formed file URI yields a path, any other form
-            // yields an empty sequence.
+            // CodeBase is a URI string; only a well-formed file URI yields a path, any other form,
+            // or no entry assembly (an unmanaged host), yields an empty sequence.
             Assembly ea = Assembly.GetEntryAssembly();
-            string location = ea.CodeBase;
+            string location = ea != null ? ea.CodeBase : null;
             if (location != null)
             {
                 Uri uri;

@@ -81,9 +81,11 @@ namespace Bradavex.Welrodor.Editor.Tools.SpecialCharacters
         {
             get
             {
-                _stream.Seek(_keysOffset, SeekOrigin.Begin);
                 for (int i = 0; i < _count; i++)
+                {
+                    _stream.Seek(_keysOffset + (i * 4), SeekOrigin.Begin);
                     yield return ReadInt32();
+                }
             }
         }
 

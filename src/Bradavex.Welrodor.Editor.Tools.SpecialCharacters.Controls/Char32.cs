@@ -22,7 +22,7 @@ namespace Bradavex.Welrodor.Editor.Tools.SpecialCharacters
         /// <summary>
         /// The special replacement character. Inserted when the text cannot be mapped.
         /// </summary>
-        public static readonly Char32 Replacement = (Char32)'\uFFFD';
+        public static readonly Char32 Replacement = '\uFFFD';
 
         /// <summary>
         /// The wrapped 32-bit codepoint.

@@ -136,31 +136,30 @@ namespace Bradavex.Welrodor.Editor.Tools.SpecialCharacters
             // gives [5] and [5]. Empty input yields nothing.
             Char32? last = null;
             
-            // Set a dump value that will never be encountered.
-            int? dump = null;
-            int? next = dump;
+            // No codepoint is expected before the first value.
+            int? next = null;
 
             // Since the input enumeration isn't collected, we will always need to read one value
             // in advance to see if the previous value needs to merge with it.
-            foreach (Char32 charr in characters)
+            foreach (Char32 character in characters)
             {
                 // next is null only before the first value, so the first element always falls
                 // through to the start branch.
-                if (next.HasValue && charr.Codepoint == next.Value)
+                if (next.HasValue && character.Codepoint == next.Value)
                 {
                     // Update the value that determines range end.
-                    last = charr;
+                    last = character;
                     // Update the next expected character.
-                    next = charr.Codepoint + 1;
+                    next = character.Codepoint + 1;
                     continue;
                 }
 
                 if (!start.HasValue)
                 {
                     // This is the first value that will be ranged.
-                    start = last = charr;
+                    start = last = character;
                     // Update the next expected character.
-                    next = charr.Codepoint + 1;
+                    next = character.Codepoint + 1;
                     continue;
                 }
 
@@ -168,8 +167,8 @@ namespace Bradavex.Welrodor.Editor.Tools.SpecialCharacters
                 yield return new Char32Range(start.Value, last.Value);
 
                 // Start a new range with the current character.
-                start = last = charr;
-                next = charr.Codepoint + 1;
+                start = last = character;
+                next = character.Codepoint + 1;
             }
 
             // The last run is emitted only after the input is exhausted.

@@ -19,8 +19,8 @@ namespace Bradavex.Welrodor.Editor.Tools.SpecialCharacters
         {
             // CodeBase is a URI string; only a well-formed file URI yields a path, any other form,
             // or no entry assembly (an unmanaged host), yields an empty sequence.
-            Assembly ea = Assembly.GetEntryAssembly();
-            string location = ea != null ? ea.CodeBase : null;
+            Assembly entryAssembly = Assembly.GetEntryAssembly();
+            string location = entryAssembly != null ? entryAssembly.CodeBase : null;
             if (location != null)
             {
                 Uri uri;
@@ -33,13 +33,12 @@ namespace Bradavex.Welrodor.Editor.Tools.SpecialCharacters
                     yield break;
                 }
 
-                string localPath = null;
                 if (!uri.IsFile)
                 {
                     yield break;
                 }
 
-                localPath = uri.LocalPath;
+                string localPath = uri.LocalPath;
                 yield return Path.Combine(Path.GetDirectoryName(localPath), "Resources", resourceName + extension);
             }
         }

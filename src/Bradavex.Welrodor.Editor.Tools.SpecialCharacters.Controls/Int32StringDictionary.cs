@@ -158,7 +158,7 @@ namespace Bradavex.Welrodor.Editor.Tools.SpecialCharacters
             }
 
             var stringOffsetsOffset = binaryOutput.Position;
-            var offset = (long)(stringOffsetsOffset + (names.Count * 4) + 4);
+            var offset = stringOffsetsOffset + (names.Count * 4) + 4;
             for (int i = 0; i < names.Count; i++)
             {
                 binaryOutput.Seek(stringOffsetsOffset + (i * 4), SeekOrigin.Begin);

@@ -256,8 +256,7 @@ namespace Bradavex.Welrodor.Editor.Tools.SpecialCharacters.Standalone
 		/// </summary>
 		private int FindNearestListedSize(bool larger)
 		{
-			var list = (System.Collections.IList)this.EditorSizeSelector.Items;
-			int index = System.Collections.ArrayList.Adapter(list).BinarySearch(this.EditorBox.FontSize);
+			int index = System.Collections.ArrayList.Adapter(this.EditorSizeSelector.Items).BinarySearch(this.EditorBox.FontSize);
 			if (index < 0)
 			{
 				index = ~index;

@@ -13,8 +13,8 @@ namespace Bradavex.Welrodor.Editor.Tools.SpecialCharacters
         {
             // Parsing and null handling are those of the base converter; the result is wrapped for
             // controls that need view models.
-            Char32Collection internals = base.ConvertFrom(context, culture, value) as Char32Collection;
-            return new Char32ViewModelCollection(internals);
+            Char32Collection codepoints = base.ConvertFrom(context, culture, value) as Char32Collection;
+            return new Char32ViewModelCollection(codepoints);
         }
     }
 }

@@ -49,10 +49,10 @@ namespace Bradavex.Welrodor.Editor.Tools.SpecialCharacters
             MenuItem mi = sender as MenuItem;
             if (mi != null)
             {
-                XmlElement char32 = mi.DataContext as XmlElement;
-                if (char32 != null)
+                XmlElement xchar = mi.DataContext as XmlElement;
+                if (xchar != null)
                 {
-                    string text = char32.GetAttribute("cp");
+                    string text = xchar.GetAttribute("cp");
                     if (!string.IsNullOrEmpty(text))
                     {
                         // FindResource throws when the key is missing, so the null test only

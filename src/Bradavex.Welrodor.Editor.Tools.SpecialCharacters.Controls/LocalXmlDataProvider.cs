@@ -11,17 +11,17 @@ namespace Bradavex.Welrodor.Editor.Tools.SpecialCharacters
     /// </summary>
     public class LocalXmlDataProvider : XmlDataProvider
     {
-        private static XmlNamespaceMappingCollection _NamespaceCollection;
+        private static XmlNamespaceMappingCollection _namespaceCollection;
         /// <summary>
         /// Maps the "sc" prefix for XPath queries over the catalogue. One static collection is
         /// shared by every instance.
         /// </summary>
-        public static XmlNamespaceMappingCollection NamespaceCollection { get { return _NamespaceCollection; } }
+        public static XmlNamespaceMappingCollection NamespaceCollection { get { return _namespaceCollection; } }
 
         static LocalXmlDataProvider()
         {
-            _NamespaceCollection = new XmlNamespaceMappingCollection();
-            _NamespaceCollection.Add(new XmlNamespaceMapping("sc", new Uri("http://schemas.cas.cz/bradavex/welrodor/2012/editor/specialcharacters")));
+            _namespaceCollection = new XmlNamespaceMappingCollection();
+            _namespaceCollection.Add(new XmlNamespaceMapping("sc", new Uri("http://schemas.cas.cz/bradavex/welrodor/2012/editor/specialcharacters")));
         }
 
         protected override void BeginQuery()
@@ -29,17 +29,17 @@ namespace Bradavex.Welrodor.Editor.Tools.SpecialCharacters
             // Without a Source nothing is loaded, and the base query isn't started either.
             if (Source != null)
             {
-                XmlDocument _newDocument = new XmlDocument();
+                XmlDocument newDocument = new XmlDocument();
                 // External DTDs and entities are not fetched while loading.
-                _newDocument.XmlResolver = null;
+                newDocument.XmlResolver = null;
 
                 // Only IO failures, such as a missing file or directory, are absorbed by clearing
                 // Source. Malformed XML throws XmlException from Load, which propagates.
                 try
                 {
                     // Runtime nastaveni noveho dokumentu
-                    _newDocument.Load(Source.OriginalString);
-                    this.Document = _newDocument;
+                    newDocument.Load(Source.OriginalString);
+                    this.Document = newDocument;
                 }
                 catch (System.IO.IOException)
                 {

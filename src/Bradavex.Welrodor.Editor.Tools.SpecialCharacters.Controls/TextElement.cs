@@ -60,11 +60,11 @@ namespace Bradavex.Welrodor.Editor.Tools.SpecialCharacters
 
             _combiningCharacters.Clear();
 
-            var normalized = textElement.ToTextElements().FirstOrDefault();
-            if (normalized != null)
+            var firstElement = textElement.ToTextElements().FirstOrDefault();
+            if (firstElement != null)
             {
                 var first = true;
-                foreach (var codepoint in normalized.ToCodepoints())
+                foreach (var codepoint in firstElement.ToCodepoints())
                 {
                     if (first)
                     {

@@ -217,9 +217,9 @@ namespace Bradavex.Welrodor.Editor.Tools.SpecialCharacters
             var originalSource = e.OriginalSource as Char32View;
             if (originalSource != null)
             {
-                var char32 = originalSource.DataContext as Char32ViewModel;
+                var viewModel = originalSource.DataContext as Char32ViewModel;
 
-                var model = char32.Model;
+                var model = viewModel.Model;
                 if (originalSource.IsChecked.GetValueOrDefault() == true)
                 {
                     TextElement.CombiningCharacters.Add(model);

@@ -14,10 +14,9 @@ namespace Bradavex.Welrodor.Editor.Tools.SpecialCharacters.Standalone
         }
 
         /// <summary>
-        /// Handler for the Zavřít button; it shares the name Close, and this.Close() binds to
-        /// Window.Close() because the signatures differ.
+        /// Handler for the Zavřít button.
         /// </summary>
-        private void Close(object sender, RoutedEventArgs e)
+        private void OnCloseClick(object sender, RoutedEventArgs e)
         {
             this.Close();
         }
